@@ -1,0 +1,32 @@
+using ZenbeDor.Model;
+
+namespace ZenbeDor.Services
+{
+    public class ServiceManager
+    {
+        public static SearchPartnersService getSearchPartnersService()
+        {
+            return new SearchPartnersService();
+        }
+
+        public static ManagePartnersService getManagePartnersService()
+        {
+            return new ManagePartnersService();
+        }        
+
+        public static SettingsService getSettingsService()
+        {
+			return new SettingsService();
+        }
+        
+        public static MailBlastService getMailBlastService()
+        {
+            return new MailBlastService();
+        }
+
+        public static LinksPageService getLinksPageService()
+        {
+            return new LinksPageService();
+        }
+    }
+}
