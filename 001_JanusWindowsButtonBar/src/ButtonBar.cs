@@ -1090,9 +1090,9 @@ namespace Janus.Windows.ButtonBar
             {
                 var container = new ButtonBarContainerControl(this, group);
                 group.ContainerControl = container;
-                container.layoutEnabled = false;
+                container.isLayout = false;
                 container.Bounds = Rectangle.Empty;
-                container.layoutEnabled = true;
+                container.isLayout = true;
 
                 if (Container != null)
                 {
@@ -1100,10 +1100,10 @@ namespace Janus.Windows.ButtonBar
                 }
                 Controls.Add(container);
             }
-            else if (group.ContainerControl.ownerGroup == null)
+            else if (group.ContainerControl.group == null)
             {
-                group.ContainerControl.ownerGroup = group;
-                group.ContainerControl.ownerButtonBar = this;
+                group.ContainerControl.group = group;
+                group.ContainerControl.buttonBar = this;
             }
             ResetLayout();
 		}
@@ -1281,7 +1281,7 @@ namespace Janus.Windows.ButtonBar
 			}
             if(orientation == ButtonBarOrientation.Vertical)
             {
-                while (item.GetBottom() > itemsArea.Bottom)
+                while (item.GetBottom() > itemsArea.Bottom && item != firstVisibleItem)
                 {
                     ScrollDown();
                 }
@@ -1292,7 +1292,7 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                while (item.GetBounds().Right > itemsArea.Right)
+                while (item.GetBounds().Right > itemsArea.Right && item != firstVisibleItem)
                 {
                     ScrollDown();
                 }

@@ -139,7 +139,7 @@ namespace Janus.Windows.ButtonBar
 			if (this.group != null && this.group.Container)
 			{
 				this.group.Container = false;
-				this.ButtonBar.RefreshLayout();
+				this.ButtonBar.ResetLayout();
 			}
 
 			// Moves focus back to the bar when the focus is inside this container, so the focus
