@@ -126,6 +126,13 @@ namespace ZenbeDor
                 return statusLabel;
             }
         }
+        public UIButton BtnCreatePartners
+        {
+            get
+            {
+                return btnCreatePartners;
+            }
+        }
         public ListBox ListBoxResults
         {
             get

@@ -1,4 +1,5 @@
 using ZenbeDor.Model;
+using ZenbeDor.Model.Services;
 
 namespace ZenbeDor.Controllers
 {

@@ -12,6 +12,7 @@ using ZenbeDor.Services.DAO;
 using FendeNor.Utils;
 using FendeNor.Utils.Email;
 using Finisar.SQLite;
+using Message = FendeNor.Utils.Email.Message;
 
 namespace ZenbeDor.Services
 {

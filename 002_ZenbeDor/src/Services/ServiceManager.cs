@@ -1,4 +1,5 @@
 using ZenbeDor.Model;
+using ZenbeDor.Services.Links;
 
 namespace ZenbeDor.Services
 {

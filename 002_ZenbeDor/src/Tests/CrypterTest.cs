@@ -1,4 +1,5 @@
 using NUnit.Framework;
+using ZenbeDor.Common;
 
 namespace ZenbeDor.Tests
 {
@@ -8,6 +9,11 @@ namespace ZenbeDor.Tests
         [Test]
         public void tCript()
         {
+            string secret = Crypter.ProtectData("smtp password");
+            Assert.AreNotEqual("smtp password", secret);
+            Assert.AreEqual("smtp password", Crypter.UnprotectData(secret));
+            Assert.AreEqual("", Crypter.ProtectData(""));
+            Assert.AreEqual("", Crypter.UnprotectData(""));
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace ZenbeDor.Services.Links
+{
+    /// <summary>
+    /// Service for the user's links page, handed out by ServiceManager.getLinksPageService; no
+    /// member of it is called yet.
+    /// </summary>
+    public class LinksPageService
+    {
+    }
+}

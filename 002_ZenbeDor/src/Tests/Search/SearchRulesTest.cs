@@ -1,0 +1,139 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using NUnit.Framework;
+using ZenbeDor.Model;
+using ZenbeDor.Service.Google;
+using ZenbeDor.Services;
+using ZenbeDor.Services.Export;
+using ZenbeDor.Services.Google;
+using ZenbeDor.Services.Google.Site;
+using ZenbeDor.Services.PageRank;
+
+namespace ZenbeDor.Tests.Search
+{
+	/// <summary>
+	/// The rules the search rests on: restrictions, PR filters, the limit, the rank answer, the
+	/// page parser and the exporters' columns.
+	/// </summary>
+	[TestFixture, Apartment(System.Threading.ApartmentState.STA)]
+	public class SearchRulesTest : SearchFixture
+	{
+		[Test]
+		public void RestrictionsArePassedOnToTheService()
+		{
+			SearchFiltersHolder filters = new SearchFiltersHolder();
+			filters.OnlyTop = true;
+			filters.OnlyLangValue = new string[] { "lang_de", "lang_fr" };
+			filters.OnlyCountriesValue = new string[] { "countryFR", "countryUK" };
+			GoogleSearchEngine engine = ServiceManager.getSearchPartnersService().InitGoogleSearchEngine(new string[] { "roses", "garden" }, filters);
+			Assert.AreEqual(40, engine.ItemsPerPage);
+			Assert.AreEqual("lang_de.lang_fr", engine.LangRestriction);
+			Assert.AreEqual("countryFR.countryUK", engine.CountryRestriction);
+
+			ArrayList found = engine.Search(1);
+			Assert.AreEqual(1, found.Count);
+			Assert.AreEqual(Page("c"), ((SearchResultItem)found[0]).SiteURL);
+			Assert.AreEqual(1, engine.TotalResults);
+			Assert.AreEqual(2, engine.GetBackLinks(Page("b")));
+		}
+
+		[Test]
+		public void PrFiltersLeaveSitesOut()
+		{
+			FindPartnersForm form = NewFindForm("garden");
+			try
+			{
+				form.ChkOnlyTop40.Checked = false;
+				form.ChkPRMore.Checked = true;
+				form.TxtPRMore.Value = 6;
+				DataTable more = Search(form);
+				Assert.AreEqual(2, more.Rows.Count);
+				RowOf(more, Page("a"));
+				RowOf(more, Page("b"));
+
+				form.ChkPRMore.Checked = false;
+				form.ChkPRLess.Checked = true;
+				form.TxtPRLess.Value = 6;
+				DataTable less = Search(form);
+				Assert.AreEqual(2, less.Rows.Count);
+				RowOf(less, Page("c"));
+				RowOf(less, Page("d"));
+			}
+			finally
+			{
+				form.Close();
+			}
+		}
+
+		[Test]
+		public void LimitEndsTheSearch()
+		{
+			FindPartnersForm form = NewFindForm("garden");
+			try
+			{
+				form.ChkLimitTo.Checked = true;
+				form.TxtLimit.Value = 2;
+				Assert.AreEqual(2, Search(form).Rows.Count);
+			}
+			finally
+			{
+				form.Close();
+			}
+		}
+
+		[Test]
+		public void RankAnswerIsParsed()
+		{
+			Assert.AreEqual("10", new PrInformer().GetInfo(Page("a")));
+			Assert.AreEqual("8", new PrInformer().GetInfo(this.root + "/b/"));
+			PRFinder unknown = new PRFinder(this.root + "/nowhere.html");
+			unknown.Thread.Join();
+			Assert.IsTrue(unknown.Finished);
+			Assert.AreEqual(0, unknown.Pr);
+		}
+
+		[Test]
+		public void LinksAreMadeAbsoluteAndCleanAndEmailIsFound()
+		{
+			TargetPageParser a = Parse(Page("a"), false);
+			Assert.AreEqual(new string[] { this.root + "/b", this.root + "/c/index.html", "http://www.mysite.com" },
+				a.Cleanlinks.ToArray(typeof(string)));
+			Assert.AreEqual("alpha@a.test", a.Email);
+			Assert.AreEqual("beta@b.test", Parse(Page("b"), false).Email);
+			Assert.AreEqual("", Parse(Page("d"), false).Email);
+			Assert.AreEqual("", Parse(Page("a"), true).Email);
+
+			TargetPageParser missing = Parse(this.root + "/nowhere.html", false);
+			Assert.AreEqual(0, missing.Cleanlinks.Count);
+		}
+
+		private static TargetPageParser Parse(string url, bool linksOnly)
+		{
+			TargetPageParser parser = new TargetPageParser(url, linksOnly);
+			parser.Thread.Join();
+			Assert.IsTrue(parser.Finished);
+			return parser;
+		}
+
+		[Test]
+		public void ExportersWriteTheirColumnsInOrder()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("edit");
+			table.Columns.Add("site");
+			table.Columns.Add("id", typeof(int));
+			table.Rows.Add(new object[] { "Edit", "http://x.test/?a=1&b=<2>", 7 });
+			DataSet data = new DataSet();
+			data.Tables.Add(table);
+			string file = Path.Combine(this.folder, "partners.html");
+			Assert.IsTrue(new PartnersHtmlExporter().export(data, file));
+			string text = File.ReadAllText(file);
+			StringAssert.Contains("<tr><th>ID</th><th>Site</th></tr>", text);
+			StringAssert.Contains("<tr><td>7</td><td>http://x.test/?a=1&amp;b=&lt;2&gt;</td></tr>", text);
+
+			Assert.IsFalse(new PartnersExcelExporter().export(data, Path.Combine(this.folder, "no/such/dir.xls")));
+		}
+	}
+}
