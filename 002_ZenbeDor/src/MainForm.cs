@@ -185,6 +185,15 @@ namespace ZenbeDor
             {
                 usersite = sites.Rows[0]["url"] as string;
             }
+            else
+            {
+                usersite = Microsoft.VisualBasic.Interaction.InputBox("Your website:", "Check your links", String.Empty, -1, -1);
+                if (usersite.Trim().Length == 0)
+                {
+                    return;
+                }
+                ServiceManager.getSettingsService().SaveUserSite(-1, usersite, "", "", "", "");
+            }
             ShowDialogForm(new CheckUrlsForm(lines, usersite));
         }
     }
