@@ -727,6 +727,7 @@ namespace Janus.Windows.ButtonBar
 
 					if (Controls.Contains(renameTextBox))
 					{
+						renameTextBox.Tag = null;
 						Controls.Remove (renameTextBox);				
 						return true;
 					}
@@ -738,6 +739,7 @@ namespace Janus.Windows.ButtonBar
 
 					if (Controls.Contains(renameTextBox))
 					{
+						renameTextBox.Tag = null;
 						Controls.Remove (renameTextBox);				
 						return true;
 					}

@@ -127,6 +127,9 @@ namespace ZenbeDor.Tests
             Assert.IsTrue(bar.Key(Keys.Enter));
             Assert.AreEqual("Kept", item.Text);
             Assert.IsFalse(bar.Controls.Contains(box));
+            box.Text = "Typed";
+            bar.Click(Center(first.Items[1].Bounds));
+            Assert.AreEqual("Kept", item.Text, "the next click writes no rename again");
 
             bar.RenameGroup(second);
             box.Text = "Dropped";
