@@ -7,12 +7,5 @@ namespace ESELLERATECONTROL350Lib
     /// </summary>
     public class eSellerClass
     {
-        /// <summary>
-        /// Whether this copy has been paid for: never, as no purchase can be made here.
-        /// </summary>
-        public bool IsPaid()
-        {
-            return false;
-        }
     }
 }

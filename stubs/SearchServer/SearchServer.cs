@@ -285,7 +285,6 @@ namespace SearchServer
 			Hashtable info = new Hashtable();
 			info["totalResults"] = found.Count.ToString();
 			Hashtable answer = new Hashtable();
-			answer["kind"] = "customsearch#search";
 			answer["searchInformation"] = info;
 			if (items.Count > 0)
 				answer["items"] = items;

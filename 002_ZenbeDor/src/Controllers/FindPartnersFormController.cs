@@ -49,11 +49,6 @@ namespace ZenbeDor.Controllers
 			this.form = form;
 		}
 
-		public GoogleSearchEngine Engine
-		{
-			get { return this.engine; }
-		}
-
 		/// <summary>
 		/// Reads the keywords and restrictions from the form and starts the search thread.
 		/// </summary>

@@ -1,8 +1,8 @@
 namespace ZenbeDor.Model
 {
     /// <summary>
-    /// Mailing settings. rok tells a registered copy; it stays false, so the partner limit of
-    /// an unregistered copy holds (only a test's own call sets it).
+    /// Mailing settings. rok tells a registered copy; while it is false, the partner limit of
+    /// an unregistered copy holds.
     /// </summary>
     public class EmailSettings
     {

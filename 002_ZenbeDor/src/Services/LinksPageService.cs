@@ -2,7 +2,7 @@ namespace ZenbeDor.Services.Links
 {
     /// <summary>
     /// Service for the user's links page, handed out by ServiceManager.getLinksPageService; no
-    /// member of it is called yet.
+    /// member of it is called.
     /// </summary>
     public class LinksPageService
     {

@@ -131,7 +131,7 @@ namespace ZenbeDor.Services
             try
             {
                 SQLiteCommand command = connection.CreateCommand();
-                command.CommandText = String.Format(Queries.SR_ITEM_SELECT_QUERY2, DAOHelper.PrepareText(item));
+                command.CommandText = String.Format(Queries.SR_ITEM_SELECT_QUERY2, item);
 
                 IDbDataAdapter da = new SQLiteDataAdapter(command);
                 DataSet result = new DataSet();

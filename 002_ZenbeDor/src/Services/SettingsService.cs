@@ -63,11 +63,6 @@ namespace ZenbeDor.Services
 		public void SaveUserSite(int id, string text, string ftpPath,
             string ftpServer, string ftpUser, string ftpPass)
         {
-            text = DAOHelper.PrepareText(text);
-            ftpPath = DAOHelper.PrepareText(ftpPath);
-            ftpServer = DAOHelper.PrepareText(ftpServer);
-            ftpUser = DAOHelper.PrepareText(ftpUser);
-            ftpPass = DAOHelper.PrepareText(ftpPass);
 			string query;
             SQLiteConnection connection = DAOHelper.GetDB();
 

@@ -18,7 +18,6 @@ namespace ZenbeDor.Services.PageRank
 		private string url;
 		private bool linksOnly;
 		private bool finished;
-		private ArrayList links = new ArrayList();
 		private ArrayList cleanlinks = new ArrayList();
 		private string email = String.Empty;
 		private Thread thread;
@@ -26,13 +25,6 @@ namespace ZenbeDor.Services.PageRank
 		public bool Finished
 		{
 			get { return this.finished; }
-		}
-		/// <summary>
-		/// The href values as written in the page.
-		/// </summary>
-		public ArrayList Links
-		{
-			get { return this.links; }
 		}
 		/// <summary>
 		/// The page's http links, absolute, without fragment or trailing slash, each once.
@@ -84,7 +76,6 @@ namespace ZenbeDor.Services.PageRank
 			foreach (Match m in hrefRegex.Matches(html))
 			{
 				string href = System.Net.WebUtility.HtmlDecode(m.Groups[1].Value.Trim());
-				this.links.Add(href);
 				if (!this.linksOnly && this.email.Length == 0 && href.ToLower().StartsWith("mailto:"))
 				{
 					this.email = href.Substring(7).Split('?')[0];

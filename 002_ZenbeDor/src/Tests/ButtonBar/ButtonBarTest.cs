@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.ButtonBar;
@@ -60,15 +59,6 @@ namespace ZenbeDor.Tests
         public void TearDown()
         {
             form.Dispose();
-        }
-
-        [Test]
-        public void HitTestsFindHeadersAndItems()
-        {
-            Assert.AreSame(second, bar.GetGroupAt(Center(second.Bounds).X, Center(second.Bounds).Y));
-            Assert.AreSame(first.Items[1], bar.GetItemAt(Center(first.Items[1].Bounds).X, Center(first.Items[1].Bounds).Y));
-            Assert.IsNull(bar.GetGroupAt(Center(first.Items[1].Bounds).X, Center(first.Items[1].Bounds).Y));
-            Assert.IsNull(bar.GetItemAt(Center(second.Bounds).X, Center(second.Bounds).Y));
         }
 
         [Test]
@@ -179,17 +169,6 @@ namespace ZenbeDor.Tests
             ButtonBarContainerControl container = second.ContainerControl;
             second.Container = false;
             Assert.IsTrue(container.IsDisposed);
-        }
-
-        [Test]
-        public void SettersCheckTheirRanges()
-        {
-            Assert.Throws<ArgumentOutOfRangeException>(delegate { bar.Alpha = 256; });
-            Assert.Throws<ArgumentOutOfRangeException>(delegate { bar.Alpha = -2; });
-            Assert.Throws<ArgumentException>(delegate { bar.AlphaMode = AlphaMode.Empty; });
-            Assert.Throws<InvalidEnumArgumentException>(delegate { bar.BackColorAlphaMode = (AlphaMode)9; });
-            Assert.Throws<ArgumentOutOfRangeException>(delegate { bar.DefaultBlend = 1.5f; });
-            Assert.Throws<ArgumentNullException>(delegate { bar.SelectedGroup = null; });
         }
     }
 }

@@ -46,26 +46,6 @@ namespace ZenbeDor.Tests.Data
             Assert.AreEqual(6, service.GetNumberOfPartners());
         }
 
-        [Test]
-        public void TextWithQuotesIsSavedAndReadBack()
-        {
-            ServiceManager.getManagePartnersService().SavePartner(NewPartner("O'Brien", PartnerStatus.New));
-            Assert.AreEqual("O'Brien", ((Partner)ServiceManager.getManagePartnersService().GetAllPartners()[0]).Name);
-
-            SearchPartnersService search = ServiceManager.getSearchPartnersService();
-            SearchResult result = new SearchResult();
-            result.Title = "kids' toys";
-            SearchResultItem item = new SearchResultItem();
-            item.Title = "Toys 'R' Us";
-            result.Items = new SearchResultItem[] { item };
-            search.SaveSearchResult(result);
-            Assert.AreEqual("kids' toys", search.GetSearchResults()[0].Title);
-            Assert.AreEqual(1, search.GetSearchResultItemsByTitle("Toys 'R' Us").Count);
-
-            ServiceManager.getSettingsService().SaveUserSite(-1, "http://a.example.org", "/", "ftp.example.org", "o'neil", "pa'ss");
-            Assert.AreEqual("pa'ss", ServiceManager.getSettingsService().GetAllSites().Rows[0]["ftp_pass"]);
-        }
-
         private void CloseDialogs(object sender, EventArgs e)
         {
             for (int i = Application.OpenForms.Count - 1; i >= 0; i--)

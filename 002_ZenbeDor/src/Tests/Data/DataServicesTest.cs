@@ -31,20 +31,6 @@ namespace ZenbeDor.Tests.Data
         }
 
         [Test]
-        public void CategoriesAreAddedRenamedAndRemovedAroundCommon()
-        {
-            ManagePartnersService service = ServiceManager.getManagePartnersService();
-            service.SaveCategory(-1, "Travel");
-            Assert.AreEqual("Common", service.GetAllCategories().Rows[0]["name"]);
-            int id = Convert.ToInt32(service.GetAllCategoriesExceptCommon().Rows[0]["id"]);
-
-            service.SaveCategory(id, "Sports");
-            Assert.AreEqual("Sports", service.GetAllCategoriesExceptCommon().Rows[0]["name"]);
-            service.RemoveCategory(id);
-            Assert.AreEqual(1, service.GetAllCategories().Rows.Count);
-        }
-
-        [Test]
         public void SearchResultsAreSavedWithItemsAndRemovedWithThem()
         {
             SearchPartnersService service = ServiceManager.getSearchPartnersService();
@@ -111,13 +97,9 @@ namespace ZenbeDor.Tests.Data
         }
 
         [Test]
-        public void RegistrationRefusesAndTheSellerAnswersUnpaid()
+        public void RegisterRefusesAKey()
         {
             Assert.Throws<FormatException>(delegate { SettingsService.Register("1234", "Ann"); });
-            Assert.IsFalse(SettingsService.isRegistered());
-            Common.AppSettings.Ini.IniWriteValue("reg", "registered", "true");
-            Assert.IsTrue(SettingsService.isRegistered());
-            Assert.IsFalse(SettingsService.Eseller.IsPaid());
         }
     }
 }

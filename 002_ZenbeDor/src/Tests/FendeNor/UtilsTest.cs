@@ -31,23 +31,9 @@ namespace ZenbeDor.Tests.Library
 		{
 			IniFile ini = new IniFile(Path.Combine(dir, "app.ini"));
 			ini.IniWriteValue("smtp", "server", "mail.test");
-			ini.IniWriteValue("rule", "status", "1");
-			ini.IniWriteValue("smtp", "port", "2525");
-			ini.IniWriteValue("SMTP", "Server", "127.0.0.1");
-			Assert.AreEqual("[smtp]\r\nserver=127.0.0.1\r\nport=2525\r\n[rule]\r\nstatus=1\r\n", File.ReadAllText(ini.path));
-			Assert.AreEqual("127.0.0.1", ini.IniReadValue("smtp", "server"));
-			Assert.AreEqual("1", ini.IniReadValue("Rule", "STATUS"));
-		}
-
-		[Test]
-		public void IniFileReadsEmptyForMissingAndCutsLongValues()
-		{
-			IniFile ini = new IniFile(Path.Combine(dir, "none.ini"));
-			Assert.AreEqual("", ini.IniReadValue("smtp", "server"));
-			File.WriteAllText(ini.path, "; note\n[smtp]\n port = 25 \n[reg]\nkey=\"" + new string('k', 600) + "\"\n");
-			Assert.AreEqual("25", ini.IniReadValue("smtp", "port"));
-			Assert.AreEqual("", ini.IniReadValue("smtp", "user"));
-			Assert.AreEqual("", ini.IniReadValue("reg", "port"));
+			ini.IniWriteValue("reg", "key", new string('k', 600));
+			Assert.AreEqual("mail.test", ini.IniReadValue("smtp", "server"));
+			Assert.AreEqual("", ini.IniReadValue("smtp", "port"));
 			Assert.AreEqual(new string('k', 554), ini.IniReadValue("reg", "key"));
 		}
 

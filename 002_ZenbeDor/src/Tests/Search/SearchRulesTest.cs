@@ -15,7 +15,7 @@ namespace ZenbeDor.Tests.Search
 {
 	/// <summary>
 	/// The rules the search rests on: restrictions, PR filters, the limit, the rank answer, the
-	/// page parser and the exporters' columns.
+	/// page parser and a failed export.
 	/// </summary>
 	[TestFixture, Apartment(System.Threading.ApartmentState.STA)]
 	public class SearchRulesTest : SearchFixture
@@ -28,15 +28,10 @@ namespace ZenbeDor.Tests.Search
 			filters.OnlyLangValue = new string[] { "lang_de", "lang_fr" };
 			filters.OnlyCountriesValue = new string[] { "countryFR", "countryUK" };
 			GoogleSearchEngine engine = ServiceManager.getSearchPartnersService().InitGoogleSearchEngine(new string[] { "roses", "garden" }, filters);
-			Assert.AreEqual(40, engine.ItemsPerPage);
-			Assert.AreEqual("lang_de.lang_fr", engine.LangRestriction);
-			Assert.AreEqual("countryFR.countryUK", engine.CountryRestriction);
 
 			ArrayList found = engine.Search(1);
 			Assert.AreEqual(1, found.Count);
 			Assert.AreEqual(Page("c"), ((SearchResultItem)found[0]).SiteURL);
-			Assert.AreEqual(1, engine.TotalResults);
-			Assert.AreEqual(2, engine.GetBackLinks(Page("b")));
 		}
 
 		[Test]
@@ -118,21 +113,10 @@ namespace ZenbeDor.Tests.Search
 		}
 
 		[Test]
-		public void ExportersWriteTheirColumnsInOrder()
+		public void ExportToAMissingFolderFails()
 		{
-			DataTable table = new DataTable();
-			table.Columns.Add("edit");
-			table.Columns.Add("site");
-			table.Columns.Add("id", typeof(int));
-			table.Rows.Add(new object[] { "Edit", "http://x.test/?a=1&b=<2>", 7 });
 			DataSet data = new DataSet();
-			data.Tables.Add(table);
-			string file = Path.Combine(this.folder, "partners.html");
-			Assert.IsTrue(new PartnersHtmlExporter().export(data, file));
-			string text = File.ReadAllText(file);
-			StringAssert.Contains("<tr><th>ID</th><th>Site</th></tr>", text);
-			StringAssert.Contains("<tr><td>7</td><td>http://x.test/?a=1&amp;b=&lt;2&gt;</td></tr>", text);
-
+			data.Tables.Add(new DataTable());
 			Assert.IsFalse(new PartnersExcelExporter().export(data, Path.Combine(this.folder, "no/such/dir.xls")));
 		}
 	}

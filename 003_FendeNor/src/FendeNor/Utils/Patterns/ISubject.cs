@@ -1,12 +1,9 @@
-using System;
 namespace FendeNor.Utils.Patterns
 {
 	/// <summary>
-	/// The observed side of IObserver: observers attach to it and are told of a change.
+	/// The observed side of IObserver, which hands it to an observer.
 	/// </summary>
 	public interface ISubject
 	{
-		void Attach(IObserver observer);
-		void Notify();
 	}
 }
