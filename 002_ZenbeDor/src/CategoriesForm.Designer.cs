@@ -263,6 +263,8 @@ namespace ZenbeDor
 			this.listCategories.DataSource = m_categories;
 			this.listCategories.DisplayMember = "name";
 			this.listCategories.ValueMember = "id";
+			if (m_categories.Rows.Count == 0)
+				this.pnlEdit.Visible = false;
 		}
 
 		private void btnAdd_Click(object sender, EventArgs e)

@@ -46,12 +46,11 @@ namespace ZenbeDor
 
         private void btnStart_Click(object sender, System.EventArgs e)
         {
-            // Disabled before anything else so a second click cannot start another check while
-            // this one runs.
-            btnStart.Enabled = false;
-
             if (BaseUtils.CheckConnection())
             {
+                // Disabled before the check starts so a second click cannot start another check
+                // while this one runs.
+                btnStart.Enabled = false;
                 try
                 {
 

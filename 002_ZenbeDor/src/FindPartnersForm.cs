@@ -744,7 +744,7 @@ namespace ZenbeDor
 		{
             bool searchAccepted = true;
             //предупреждение о том, что при малом PR процесс поиска будет долгим
-            if (this.chkPRLess.Checked && int.Parse(this.txtPRLess.Text) < 6)
+            if (this.chkPRLess.Checked && !(this.txtPRLess.Value is DBNull) && Convert.ToInt32(this.txtPRLess.Value) < 6)
             {
                 DialogResult result = MessageBox.Show("Please note: searching for sites with PR less then 6 can take much time." + Environment.NewLine +
                     "Are you start anyway?", "Start confirmation", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);

@@ -515,8 +515,8 @@ namespace ZenbeDor
 
 		void btnRemove_Click(object sender, EventArgs e)
 		{
-			// Nothing is removed unless the user confirms.
-			if (Common.UI.MessageBoxes.RemoveConfirm("search result"))
+			// Nothing is removed unless a search is selected and the user confirms.
+			if (listBoxResults.SelectedIndex >= 0 && Common.UI.MessageBoxes.RemoveConfirm("search result"))
 			{
                 m_Controller.RemoveSearchResult(id);
 			}

@@ -168,14 +168,15 @@ namespace ZenbeDor
             try
             {
                 // The finally block restores the default cursor even when FillGrid throws. The
-                // exception is only written to the console, so the grid keeps its old contents.
-                this.Cursor = Cursors.Hand;
+                // exception is shown to the user, and the grid keeps its old contents.
+                this.Cursor = Cursors.WaitCursor;
 
                 _controller.FillGrid();
             }
             catch (Exception ex)
             {
                 Console.Write(ex);
+                MessageBox.Show(ex.Message, "Partners", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

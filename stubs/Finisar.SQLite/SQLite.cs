@@ -57,6 +57,11 @@ namespace Finisar.SQLite
             return this.command.ExecuteNonQuery();
         }
 
+        public SQLiteParameterCollection Parameters
+        {
+            get { return new SQLiteParameterCollection(this.command.Parameters); }
+        }
+
         public SQLiteDataReader ExecuteReader()
         {
             return new SQLiteDataReader(this.command.ExecuteReader());
@@ -65,6 +70,24 @@ namespace Finisar.SQLite
         public void Dispose()
         {
             this.command.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The values a command's SQL names as @parameters.
+    /// </summary>
+    public class SQLiteParameterCollection
+    {
+        private readonly SqliteParameterCollection parameters;
+
+        internal SQLiteParameterCollection(SqliteParameterCollection parameters)
+        {
+            this.parameters = parameters;
+        }
+
+        public void AddWithValue(string parameterName, object value)
+        {
+            this.parameters.AddWithValue(parameterName, value);
         }
     }
 
@@ -83,11 +106,6 @@ namespace Finisar.SQLite
         public bool Read()
         {
             return this.reader.Read();
-        }
-
-        public short GetInt16(int i)
-        {
-            return this.reader.GetInt16(i);
         }
 
         public int GetInt32(int i)

@@ -317,10 +317,12 @@ namespace ZenbeDor.Services
 
         public ArrayList OneTimeCheckingLinks(string userSite, string[] links)
         {
-            if (userSite.IndexOf("http://") == -1)
+            if (userSite.IndexOf("://") == -1)
             {
                 userSite = "http://" + userSite;
             }
+            // The page's links are kept without a trailing slash.
+            userSite = userSite.TrimEnd('/');
 
             ArrayList rez = new ArrayList(links.Length);
             for (int i = 0; i < links.Length; i++)

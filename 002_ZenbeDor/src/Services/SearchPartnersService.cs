@@ -28,7 +28,8 @@ namespace ZenbeDor.Services
                     command.CommandText = Queries.SR_LAST_INSERT_QUERY;
                     SQLiteDataReader reader = command.ExecuteReader();
                     reader.Read();
-                    int id = reader.GetInt16(0);
+                    int id = reader.GetInt32(0);
+                    reader.Close();
                     result.Id = id;
                     Console.Out.WriteLine("liid = {0}", id);
                     command.Dispose();
@@ -131,7 +132,8 @@ namespace ZenbeDor.Services
             try
             {
                 SQLiteCommand command = connection.CreateCommand();
-                command.CommandText = String.Format(Queries.SR_ITEM_SELECT_QUERY2, item);
+                command.CommandText = Queries.SR_ITEM_SELECT_QUERY2;
+                command.Parameters.AddWithValue("@title", item);
 
                 IDbDataAdapter da = new SQLiteDataAdapter(command);
                 DataSet result = new DataSet();

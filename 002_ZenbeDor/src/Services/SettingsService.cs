@@ -72,15 +72,17 @@ namespace ZenbeDor.Services
 				
                 if (id == -1)
                 {
-                    query = String.Format(
-                        Queries.US_INSERT_QUERY, text, ftpPath, ftpServer, ftpPass
-                        , ftpUser);
+                    query = Queries.US_INSERT_QUERY;
                 } else
                 {
-                    query = String.Format(Queries.US_UPDATE_QUERY, 
-					                              text, ftpPath, ftpServer, ftpPass, ftpUser, id);
+                    query = String.Format(Queries.US_UPDATE_QUERY, id);
                 }
                 command.CommandText = query;
+                command.Parameters.AddWithValue("@url", text);
+                command.Parameters.AddWithValue("@ftp_path", ftpPath);
+                command.Parameters.AddWithValue("@ftp_server", ftpServer);
+                command.Parameters.AddWithValue("@ftp_pass", ftpPass);
+                command.Parameters.AddWithValue("@ftp_user", ftpUser);
                 command.ExecuteNonQuery();
             }
             finally

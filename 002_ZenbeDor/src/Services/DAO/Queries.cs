@@ -2,7 +2,8 @@ namespace ZenbeDor.Services.DAO
 {
     /// <summary>
     /// SQL of the services, in String.Format form: the placeholders take the arguments in the
-    /// order the calling service passes them; text arrives quoted by DAOHelper.PrepareText.
+    /// order the calling service passes them; text arrives quoted by DAOHelper.PrepareText, or
+    /// as the @parameters a query names.
     /// </summary>
     public class Queries
     {
@@ -29,7 +30,7 @@ namespace ZenbeDor.Services.DAO
         public const string SR_SELECT_QUERY = "SELECT * FROM search_result ORDER BY id";
         public const string SR_ITEM_INSERT_QUERY = "INSERT INTO search_result_item (result_id, pr, site_URL, email, title, description, outbound, inbound, our_rank) VALUES ({0}, {1}, '{2}', '{3}', '{4}', '{5}', {6}, {7}, {8})";
         public const string SR_ITEM_SELECT_QUERY = "SELECT * FROM search_result_item WHERE result_id = {0} ORDER BY id";
-        public const string SR_ITEM_SELECT_QUERY2 = "SELECT * FROM search_result_item WHERE title = '{0}' ORDER BY id";
+        public const string SR_ITEM_SELECT_QUERY2 = "SELECT * FROM search_result_item WHERE title = @title ORDER BY id";
 
         // templates (MailBlastService); the notification template is the one marked notification = 1
         public const string MB_TEMPLATES_SELECT_QUERY_LIGHT = "SELECT id, title FROM template WHERE notification = 0 ORDER BY id";
@@ -42,8 +43,8 @@ namespace ZenbeDor.Services.DAO
         public const string MB_TEMPLATES_REMOVE_QUERY = "DELETE FROM template WHERE id = {0}";
 
         // user websites (SettingsService)
-        public const string US_INSERT_QUERY = "INSERT INTO user_website (url, ftp_path, ftp_server, ftp_pass, ftp_user) VALUES ('{0}', '{1}', '{2}', '{3}', '{4}')";
-        public const string US_UPDATE_QUERY = "UPDATE user_website SET url = '{0}', ftp_path = '{1}', ftp_server = '{2}', ftp_pass = '{3}', ftp_user = '{4}' WHERE id = {5}";
+        public const string US_INSERT_QUERY = "INSERT INTO user_website (url, ftp_path, ftp_server, ftp_pass, ftp_user) VALUES (@url, @ftp_path, @ftp_server, @ftp_pass, @ftp_user)";
+        public const string US_UPDATE_QUERY = "UPDATE user_website SET url = @url, ftp_path = @ftp_path, ftp_server = @ftp_server, ftp_pass = @ftp_pass, ftp_user = @ftp_user WHERE id = {0}";
         public const string US_REMOVE_QUERY = "DELETE FROM user_website WHERE id = {0}";
         public const string US_FIND_QUERY = "SELECT * FROM user_website WHERE id = {0}";
         public const string US_SELECT_QUERY = "SELECT * FROM user_website ORDER BY id";

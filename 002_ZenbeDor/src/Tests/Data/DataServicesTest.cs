@@ -37,7 +37,7 @@ namespace ZenbeDor.Tests.Data
             SearchResult result = new SearchResult();
             result.Title = "garden tools";
             SearchResultItem item = new SearchResultItem();
-            item.Title = "Spades";
+            item.Title = "Bob's spades";
             item.OurRank = OurRank.BEST;
             result.Items = new SearchResultItem[] { item, new SearchResultItem() };
             service.SaveSearchResult(result);
@@ -47,7 +47,7 @@ namespace ZenbeDor.Tests.Data
             ArrayList items = service.GetSearchResultItems(saved[0].Id);
             Assert.AreEqual(2, items.Count);
             Assert.AreEqual(OurRank.BEST, ((SearchResultItem)items[0]).OurRank);
-            Assert.AreEqual(1, service.GetSearchResultItemsByTitle("Spades").Count);
+            Assert.AreEqual(1, service.GetSearchResultItemsByTitle("Bob's spades").Count);
 
             service.removeSearchResult(saved[0].Id);
             Assert.AreEqual(0, service.GetSearchResultItems(saved[0].Id).Count);
@@ -85,13 +85,13 @@ namespace ZenbeDor.Tests.Data
         public void UserWebsitesAreSavedFoundListedAndRemoved()
         {
             SettingsService service = ServiceManager.getSettingsService();
-            service.SaveUserSite(-1, "http://mine.example.org", "/www", "ftp.example.org", "me", "secret");
+            service.SaveUserSite(-1, "http://mine.example.org", "/www", "ftp.example.org", "o'neil", "secret");
             DataRow site = service.GetAllSites().Rows[0];
-            Assert.AreEqual("me", site["ftp_user"]);
+            Assert.AreEqual("o'neil", site["ftp_user"]);
             int id = Convert.ToInt32(site["id"]);
 
-            service.SaveUserSite(id, "http://other.example.org", "/www", "ftp.example.org", "me", "secret");
-            Assert.AreEqual("http://other.example.org", service.FindWebSite(id)["url"]);
+            service.SaveUserSite(id, "http://o'neil.example.org", "/www", "ftp.example.org", "me", "secret");
+            Assert.AreEqual("http://o'neil.example.org", service.FindWebSite(id)["url"]);
             service.RemoveWebsite(id);
             Assert.IsNull(service.FindWebSite(id));
         }

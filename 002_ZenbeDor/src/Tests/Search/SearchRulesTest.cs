@@ -14,8 +14,8 @@ using ZenbeDor.Services.PageRank;
 namespace ZenbeDor.Tests.Search
 {
 	/// <summary>
-	/// The rules the search rests on: restrictions, PR filters, the limit, the rank answer, the
-	/// page parser and a failed export.
+	/// The rules the search rests on: restrictions, PR filters, the limit, the rank answer and
+	/// its checksum, the page parser and a failed export.
 	/// </summary>
 	[TestFixture, Apartment(System.Threading.ApartmentState.STA)]
 	public class SearchRulesTest : SearchFixture
@@ -55,6 +55,11 @@ namespace ZenbeDor.Tests.Search
 				Assert.AreEqual(2, less.Rows.Count);
 				RowOf(less, Page("c"));
 				RowOf(less, Page("d"));
+
+				// An empty box is no filter, and the Search button takes it as such.
+				form.TxtPRLess.Text = "";
+				form.BtnSearch.PerformClick();
+				Assert.AreEqual(4, Search(form).Rows.Count);
 			}
 			finally
 			{
@@ -87,6 +92,8 @@ namespace ZenbeDor.Tests.Search
 			unknown.Thread.Join();
 			Assert.IsTrue(unknown.Finished);
 			Assert.AreEqual(0, unknown.Pr);
+			// Eight characters after a 12-character block are hashed too.
+			Assert.AreNotEqual(new CheckSum().CalculateChecksum("info:http://a.com/xy"), new CheckSum().CalculateChecksum("info:http://b.com/zz"));
 		}
 
 		[Test]
