@@ -80,12 +80,17 @@ namespace ZenbeDor.Tests.Library
 
 		private string Send(ConnectionTypes type, string user, string body)
 		{
+			return Send(type, user, body, "iso-8859-1");
+		}
+
+		private string Send(ConnectionTypes type, string user, string body, string charset)
+		{
 			Message m = new Message();
 			m.From = "Me <me@site.test>";
 			m.To = "partner@other.test";
 			m.Subject = "Links";
 			m.Body = body;
-			m.Charset = "iso-8859-1";
+			m.Charset = charset;
 			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			try
 			{
@@ -165,6 +170,13 @@ namespace ZenbeDor.Tests.Library
 			string line = "a=b caf\u00e9 " + new string('x', 70) + " " + new string('y', 20);
 			string got = Send(ConnectionTypes.REGULAR, "", line + "\r\nend");
 			StringAssert.Contains("\n\na=3Db caf=E9 =\n" + new string('x', 70) + " =\n" + new string('y', 20) + "\nend\n.\n", got);
+
+			// A long link on the first line is cut; a line of a dot gets a second one; UTF-8 text
+			// is encoded as its UTF-8 bytes.
+			Serve(null, null);
+			string link = "http://site.test/" + new string('p', 80);
+			got = Send(ConnectionTypes.REGULAR, "", link + "\r\n.\r\ncaf\u00e9", "utf-8");
+			StringAssert.Contains("\n\n" + link.Substring(0, 77) + "=\n" + link.Substring(77) + "\n..\ncaf=C3=A9\n.\nQUIT\n", got);
 		}
 	}
 }

@@ -46,6 +46,9 @@ namespace ZenbeDor.Tests.Library
 			SerializationHelper.Serialize(data, file);
 			StringAssert.DoesNotContain("site.test", File.ReadAllText(file));
 			Assert.AreEqual("http://site.test/", ((Hashtable)SerializationHelper.Deserialize(file))["site"]);
+			// An object that can't be serialized fails and leaves the saved file as it was.
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(delegate { SerializationHelper.Serialize(new Entity(), file); });
+			Assert.AreEqual("http://site.test/", ((Hashtable)SerializationHelper.Deserialize(file))["site"]);
 			File.WriteAllText(file, File.ReadAllText(file).Substring(8));
 			Assert.IsNull(SerializationHelper.Deserialize(file));
 			Assert.IsNull(SerializationHelper.Deserialize(Path.Combine(dir, "missing.bin")));

@@ -8,22 +8,22 @@ namespace FendeNor.Utils
 	{
 		/// <summary>
 		/// Writes the object as binary-serialized, Base64-encoded text protected for the current
-		/// user. Any failure is swallowed, so callers cannot tell whether the file was written.
+		/// user. The file is opened only once the data is ready, and a failure reaches the caller.
 		/// </summary>
 		public static void Serialize(object data, string filePath)
 		{
 		    try
 		    {
+				MemoryStream ms = new MemoryStream();
+                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Serialize(ms, data);					
+				// GetBuffer returns the whole internal buffer, which can include unused
+				// trailing bytes beyond the serialized data.
+				string serializedData = System.Convert.ToBase64String(ms.GetBuffer());
+				string encryptedData = DataProtection.Encrypt(serializedData, DataProtection.Store.User);
 		        StreamWriter sw = new StreamWriter(filePath, false);
 		        try
 		        {
-					MemoryStream ms = new MemoryStream();
-                    BinaryFormatter binaryFormatter = new BinaryFormatter();
-                    binaryFormatter.Serialize(ms, data);					
-					// GetBuffer returns the whole internal buffer, which can include unused
-					// trailing bytes beyond the serialized data.
-					string serializedData = System.Convert.ToBase64String(ms.GetBuffer());
-					string encryptedData = DataProtection.Encrypt(serializedData, DataProtection.Store.User);
 					sw.Write(encryptedData);
 					
 				}
@@ -35,6 +35,7 @@ namespace FendeNor.Utils
 		    }
 		    catch
 		    {
+		        throw;
 		    }
 		}
 

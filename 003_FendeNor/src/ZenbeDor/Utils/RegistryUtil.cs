@@ -35,6 +35,10 @@ namespace ZenbeDor.Utils{
 				if(RegKeys[i+1] == null){
 					RegKeys[i+1] = RegKeys[i].CreateSubKey(sSubs[i]);					
 				}
+				// Each key but the hive is closed once the next level is open.
+				if(i > 0){
+					RegKeys[i].Close();
+				}
 			}
 
 			//set the key value in the last sub key
@@ -50,6 +54,11 @@ namespace ZenbeDor.Utils{
 				// Callers see a plain Exception whose message names the cause rather than the
 				// original exception type.
 				throw new Exception("Unauthorized Access");
+			}
+			finally{
+				if(RegKeys[sSubs.Length] != null){
+					RegKeys[sSubs.Length].Close();
+				}
 			}
 		}
 		/// <summary>
@@ -69,6 +78,10 @@ namespace ZenbeDor.Utils{
 					return DefaultValue;
 				}
 				RegKeys[i+1] = RegKeys[i].OpenSubKey(sSubs[i]);
+				// Each key but the hive is closed once the next level is open or found missing.
+				if(i > 0){
+					RegKeys[i].Close();
+				}
 				if(RegKeys[i+1] == null){
 					return DefaultValue;
 				}
@@ -76,6 +89,7 @@ namespace ZenbeDor.Utils{
 				if(i == sSubs.Length - 1){
 					// Throws InvalidCastException when the stored value is not a string.
 					sDefault = (string) RegKeys[i + 1].GetValue(KeyName, DefaultValue);
+					RegKeys[i + 1].Close();
 				}
 			}
 			

@@ -144,9 +144,11 @@ namespace FendeNor.Utils.Email
 				data.Append("Content-Transfer-Encoding: quoted-printable");
 				data.Append("\r\n");
 				data.Append("\r\n");   
-				string body = message.Body;
-				// The body ends with a line holding only a dot, which marks the end of DATA.
-				data.Append(EncodeBodyAsQuotedPrintable(ref body)).Append("\r\n.\r\n");
+				// The body goes out as the bytes of its charset, one character per byte.
+				string body = Encoding.GetEncoding("iso-8859-1").GetString(Encoding.GetEncoding(message.Charset).GetBytes(message.Body));
+				// A line that begins with a dot gets a second one, so only the closing line holding
+				// a dot alone marks the end of DATA.
+				data.Append(EncodeBodyAsQuotedPrintable(ref body)).Replace("\n.", "\n..").Append("\r\n.\r\n");
 				Send(data.ToString());
 
 				if(!IsReplyOK(Receive())){
@@ -267,7 +269,7 @@ namespace FendeNor.Utils.Email
 			{
 				b = (sbyte)body[i];
 				// Printable ASCII except '=', plus tab, space, CR and LF, is kept as is;
-				// everything else becomes =XX from the low byte of the character.
+				// everything else becomes =XX from the byte the character stands for.
 				if ((b >= 33 && b <= 60) || (b >= 62 && b <= 126) || (b == 13) || (b == 10) || (b == 9) || (b == 32)) 
 				{
 					encoded.Append(body[i]);
@@ -299,7 +301,7 @@ namespace FendeNor.Utils.Email
 					bool shorterTanMax = true;
 					while (shorterTanMax) 
 					{
-						shorterTanMax = !Char.IsWhiteSpace(tmp, i) && !(tmp[i-2] == '=');
+						shorterTanMax = !Char.IsWhiteSpace(tmp, i) && !(i > 1 && tmp[i-2] == '=');
 						if (shorterTanMax) 
 						{
 							i--;
