@@ -654,7 +654,7 @@ namespace Janus.Windows.ButtonBar
 			}
             else if (orientation == ButtonBarOrientation.Horizontal)
             {
-                CreateGraphics();
+                CreateGraphics().Dispose();
             }
 			// The box is shrunk by 2 pixels on each side to stay inside the item's border.
 			bounds.Inflate (-2,-2);
