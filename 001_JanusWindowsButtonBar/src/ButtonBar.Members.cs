@@ -70,17 +70,11 @@ namespace Janus.Windows.ButtonBar
 		private Point lastMousePoint = Point.Empty;
 
 		private ButtonBarFormatStyle controlFormatStyle = new ButtonBarFormatStyle();
-		/// <summary>
-		/// The hover style of the group headers.
-		/// </summary>
-		private ButtonBarFormatStyle jq = new ButtonBarFormatStyle();
-		/// <summary>
-		/// Alpha level, alpha mode, background and foreground alpha modes.
-		/// </summary>
-		private int jr = -1;
-		private AlphaMode js = AlphaMode.Opaque;
-		private AlphaMode jt = AlphaMode.Empty;
-		private AlphaMode ju = AlphaMode.Empty;
+		private ButtonBarFormatStyle hoverGroupFormatStyle = new ButtonBarFormatStyle();
+		private int alpha = -1;
+		private AlphaMode alphaMode = AlphaMode.Opaque;
+		private AlphaMode backColorAlphaMode = AlphaMode.Empty;
+		private AlphaMode foreColorAlphaMode = AlphaMode.Empty;
 
 		// Drag and drop.
 		private DragMode dragMode = DragMode.Automatic;
@@ -114,7 +108,7 @@ namespace Janus.Windows.ButtonBar
 
 			groups = new ButtonBarGroupCollection(this);
 			controlFormatStyle.Changed += new EventHandler(formatStyle_Changed);
-			jq.Changed += new EventHandler(formatStyle_Changed);
+			hoverGroupFormatStyle.Changed += new EventHandler(formatStyle_Changed);
 			imageList = VisualStylesHelper.CreateHeaderImages();
 
 			scrollUpButton = new ButtonBarScrollButton(this, true);
@@ -515,7 +509,7 @@ namespace Janus.Windows.ButtonBar
 		private ButtonBarFormatStyle CreateBaseFormatStyle()
 		{
 			ButtonBarFormatStyle style = new ButtonBarFormatStyle();
-			style.SetValues(jr, AlphaModeBackground, AlphaModeForeground);
+			style.SetValues(alpha, AlphaModeBackground, AlphaModeForeground);
 			style.BackColor = SystemColors.Control;
 			style.ForeColor = SystemColors.ControlText;
 			style.BlendColor = SystemColors.Window;

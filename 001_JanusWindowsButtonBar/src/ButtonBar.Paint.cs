@@ -115,7 +115,7 @@ namespace Janus.Windows.ButtonBar
 			if (group.state == ItemState.Focus)
 			{
 				ButtonBarFormatStyle hover = CreateDefaultHoverGroupFormatStyle();
-				style = Overlay(Overlay(style, hover), jq);
+				style = Overlay(Overlay(style, hover), hoverGroupFormatStyle);
 				hover.Release();
 			}
 			try

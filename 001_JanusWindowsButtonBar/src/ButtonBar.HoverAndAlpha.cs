@@ -43,7 +43,7 @@ namespace Janus.Windows.ButtonBar
 		[TypeConverter(typeof(ExpandableObjectConverter)), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ButtonBarFormatStyle HoverGroupFormatStyle
 		{
-			get { return this.jq; }
+			get { return this.hoverGroupFormatStyle; }
 		}
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		public bool ShouldSerializeHoverGroupFormatStyle()
 		{
-			return this.jq.ShouldSerialize();
+			return this.hoverGroupFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -61,9 +61,9 @@ namespace Janus.Windows.ButtonBar
 		{
 			// Resets and repaints only when the style differs from its defaults, so resetting an
 			// unchanged style causes no redraw.
-			if (this.jq.ShouldSerialize())
+			if (this.hoverGroupFormatStyle.ShouldSerialize())
 			{
-				this.jq.Reset();
+				this.hoverGroupFormatStyle.Reset();
 				// Passing true also repaints child controls, which includes the group containers.
 				this.Invalidate(true);
 			}
@@ -77,7 +77,7 @@ namespace Janus.Windows.ButtonBar
 		{
 			ButtonBarFormatStyle style = new ButtonBarFormatStyle();
 			style
-				.SetValues(this.jr, this.AlphaModeBackground, this.AlphaModeForeground);
+				.SetValues(this.alpha, this.AlphaModeBackground, this.AlphaModeForeground);
 
 			style.BackColor = this.BackColor;
 			style.ForeColor = this.ForeColor;
@@ -96,7 +96,7 @@ namespace Janus.Windows.ButtonBar
 		DefaultValue(-1)]
 		public int Alpha
 		{
-			get { return this.jr; }
+			get { return this.alpha; }
 			set
 			{
 				// The accepted range is -1 to 255, and -1 is the default. For example, 256 or -2
@@ -104,9 +104,9 @@ namespace Janus.Windows.ButtonBar
 				if (value < -1 || value > 255)
 					throw new ArgumentOutOfRangeException();
 				// Setting the same value again does not repaint.
-				if (value != this.jr)
+				if (value != this.alpha)
 				{
-					this.jr = value;
+					this.alpha = value;
 					this.Invalidate();
 				}
 
@@ -120,16 +120,16 @@ namespace Janus.Windows.ButtonBar
 		DefaultValue(AlphaMode.Opaque)]
 		public AlphaMode AlphaMode
 		{
-			get { return this.js; }
+			get { return this.alphaMode; }
 			set
 			{
 				if (!Enum.IsDefined(typeof(AlphaMode), value)) throw new InvalidEnumArgumentException();
 				// Empty is rejected here because AlphaMode is the value that BackColorAlphaMode
 				// and ForeColorAlphaMode fall back to when they are Empty.
 				if (value == AlphaMode.Empty) throw new ArgumentException();
-				if (this.js != value)
+				if (this.alphaMode != value)
 				{
-					this.js = value;
+					this.alphaMode = value;
 					this.Invalidate();
 				}
 			}
@@ -141,14 +141,14 @@ namespace Janus.Windows.ButtonBar
 		[Description("Specifies the level of alpha (transparency) to use in the background."), DefaultValue(AlphaMode.Empty)]
 		public AlphaMode BackColorAlphaMode
 		{
-			get { return this.jt; }
+			get { return this.backColorAlphaMode; }
 			set
 			{
 				if (!Enum.IsDefined(typeof(AlphaMode), value)) throw new InvalidEnumArgumentException();
 				// Empty is accepted here and means AlphaModeBackground uses AlphaMode instead.
-				if (value != this.jt)
+				if (value != this.backColorAlphaMode)
 				{
-					this.jt = value;
+					this.backColorAlphaMode = value;
 					this.Invalidate();
 				}
 			}
@@ -164,13 +164,13 @@ namespace Janus.Windows.ButtonBar
 		[Description("Specifyies the level of alpha (transparency) to use in the foreground."), DefaultValue(AlphaMode.Empty)]
 		public AlphaMode ForeColorAlphaMode
 		{
-			get { return this.ju; }
+			get { return this.foreColorAlphaMode; }
 			set
 			{
 				if (!Enum.IsDefined(typeof(AlphaMode), value)) throw new InvalidEnumArgumentException();
-				if (this.ju != value)
+				if (this.foreColorAlphaMode != value)
 				{
-					this.ju = value;
+					this.foreColorAlphaMode = value;
 					this.Invalidate();
 				}
 			}
@@ -183,10 +183,10 @@ namespace Janus.Windows.ButtonBar
 				// The background mode wins when it is set. For example, BackColorAlphaMode Empty
 				// with AlphaMode Opaque gives Opaque, while BackColorAlphaMode set to any other
 				// mode gives that mode.
-				if (this.jt != AlphaMode.Empty)
-					return this.jt;
+				if (this.backColorAlphaMode != AlphaMode.Empty)
+					return this.backColorAlphaMode;
 				else
-					return this.js;
+					return this.alphaMode;
 			}
 		}
 
@@ -195,10 +195,10 @@ namespace Janus.Windows.ButtonBar
 			get
 			{
 				// The same fallback rule as AlphaModeBackground, applied to ForeColorAlphaMode.
-				if (this.ju != AlphaMode.Empty)
-					return this.ju;
+				if (this.foreColorAlphaMode != AlphaMode.Empty)
+					return this.foreColorAlphaMode;
 				else
-					return this.js;
+					return this.alphaMode;
 			}
 		}
 
