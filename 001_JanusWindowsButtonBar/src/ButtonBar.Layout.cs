@@ -241,9 +241,9 @@ namespace Janus.Windows.ButtonBar
 				bool show = group == selectedGroup && group.Visible && groupAnimation == 0;
 				if (show && container.Bounds != itemsArea)
 				{
-					container.isLayout = false;
+					container.layoutEnabled = false;
 					container.Bounds = itemsArea;
-					container.isLayout = true;
+					container.layoutEnabled = true;
 				}
 				if (container.Visible != show)
 					container.Visible = show;

@@ -1092,9 +1092,9 @@ namespace Janus.Windows.ButtonBar
             {
                 var container = new ButtonBarContainerControl(this, group);
                 group.ContainerControl = container;
-                container.isLayout = false;
+                container.layoutEnabled = false;
                 container.Bounds = Rectangle.Empty;
-                container.isLayout = true;
+                container.layoutEnabled = true;
 
                 if (Container != null)
                 {
@@ -1124,7 +1124,7 @@ namespace Janus.Windows.ButtonBar
 			Invalidate();
 		}
 
-		#region Issue :: #2
+		#region FlatBorderColor property
 		[Description("The color of the border of the control and headers when its border style is flat.")]
 		public Color FlatBorderColor
 		{

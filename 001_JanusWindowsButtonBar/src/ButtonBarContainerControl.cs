@@ -24,7 +24,7 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Indicates if the group container should notify the group about the bounds changing.
 		/// </summary>
-		internal bool isLayout = true;
+		internal bool layoutEnabled = true;
 		/// <summary>
 		/// Used to paint the background.
 		/// </summary>
@@ -96,11 +96,6 @@ namespace Janus.Windows.ButtonBar
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
-
-			if (this.isLayout && this.group != null)
-			{
-				bool selected = this.group.Selected;
-			}
 		}
 
 		/// <summary>

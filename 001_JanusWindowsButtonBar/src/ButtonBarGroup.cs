@@ -45,10 +45,10 @@ namespace Janus.Windows.ButtonBar
 
 		private void formatStyle_Changed(object sender, EventArgs e)
 		{
-			this.Redraw();
+			this.Relayout();
 		}
 
-		private void Redraw()
+		private void Relayout()
 		{
 			if (this.ButtonBar != null)
 				this.ButtonBar.ResetLayout();
@@ -73,7 +73,7 @@ namespace Janus.Windows.ButtonBar
 			set
 			{
 				this.text = value == null ? String.Empty : value;
-				this.Redraw();
+				this.Relayout();
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace Janus.Windows.ButtonBar
 		public bool Enabled
 		{
 			get { return this.enabled; }
-			set { this.enabled = value; this.Redraw(); }
+			set { this.enabled = value; this.Relayout(); }
 		}
 
 		[Browsable(false)]
@@ -162,7 +162,7 @@ namespace Janus.Windows.ButtonBar
 		public ButtonBarView View
 		{
 			get { return this.view; }
-			set { this.view = value; this.Redraw(); }
+			set { this.view = value; this.Relayout(); }
 		}
 
 		/// <summary>
@@ -194,14 +194,14 @@ namespace Janus.Windows.ButtonBar
 		public Image BackgroundImage
 		{
 			get { return this.backgroundImage; }
-			set { this.backgroundImage = value; this.Redraw(); }
+			set { this.backgroundImage = value; this.Relayout(); }
 		}
 
 		[DefaultValue(ImageDrawMode.Tile)]
 		public ImageDrawMode BackGroundImageDrawMode
 		{
 			get { return this.backgroundImageDrawMode; }
-			set { this.backgroundImageDrawMode = value; this.Redraw(); }
+			set { this.backgroundImageDrawMode = value; this.Relayout(); }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
