@@ -28,7 +28,7 @@ namespace ZenbeDor
 		private Janus.Windows.EditControls.UIButton btnUpdate;
 		private Janus.Windows.EditControls.UIButton btnRemove;
 		private System.Windows.Forms.Label lblStatus;
-		private int m_nSelectedIndex;
+		private int m_nSelectedId;
 		private System.ComponentModel.Container components = null;
 
         public CategoriesForm()
@@ -277,14 +277,14 @@ namespace ZenbeDor
 
 		private void btnUpdate_Click(object sender, EventArgs e)
 		{
-			m_controller.UpdateCategory(m_nSelectedIndex, this.txtEdit.Text);
+			m_controller.UpdateCategory(m_nSelectedId, this.txtEdit.Text);
 			this.lblStatus.Text = "Category \"" + this.txtEdit.Text + "\" was updated.";
 			SetCategories();
 		}
 
 		private void btnRemove_Click(object sender, EventArgs e)
 		{
-			m_controller.RemoveCategory(m_nSelectedIndex);
+			m_controller.RemoveCategory(m_nSelectedId);
 			this.lblStatus.Text = "Category \"" + this.txtEdit.Text + "\" was removed";
 			SetCategories();
 		}
@@ -295,9 +295,9 @@ namespace ZenbeDor
 				return;
 			object obj = m_categories.Rows[this.listCategories.SelectedIndex]["id"];
 			if (obj != null)
-				m_nSelectedIndex = int.Parse(obj.ToString());
+				m_nSelectedId = int.Parse(obj.ToString());
 			else
-				m_nSelectedIndex = 1;
+				m_nSelectedId = 1;
 			this.txtEdit.Text = m_categories.Rows[this.listCategories.SelectedIndex]["name"] as string;
 			this.pnlEdit.Visible = true;
 		}

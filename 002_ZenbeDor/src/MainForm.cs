@@ -155,7 +155,7 @@ namespace ZenbeDor
                     AppSettings.Ini.IniWriteValue("rule", "category", Convert.ToString(form.ListCategories.SelectedValue));
                     AppSettings.Ini.IniWriteValue("rule", "name", form.TxtName.Text);
                     AppSettings.Ini.IniWriteValue("rule", "website", form.TxtWebsite.Text);
-                    AppSettings.Ini.IniWriteValue("rule", "title", form.TxtTitle_.Text);
+                    AppSettings.Ini.IniWriteValue("rule", "title", form.TxtTitle.Text);
                     AppSettings.Ini.IniWriteValue("rule", "email", form.TxtEmail.Text);
                     AppSettings.Ini.IniWriteValue("rule", "pr1", form.TxtPr1.Text);
                     AppSettings.Ini.IniWriteValue("rule", "pr2", form.TxtPr2.Text);

@@ -54,11 +54,11 @@ namespace ZenbeDor
             }
         }
 
-        public Janus.Windows.GridEX.EditControls.EditBox TxtTitle_
+        public Janus.Windows.GridEX.EditControls.EditBox TxtTitle
         {
             get
             {
-                return TxtTitle;
+                return txtTitle;
             }
         }
 
@@ -124,7 +124,7 @@ namespace ZenbeDor
             txtEmail.Text = email;
 
             string title = AppSettings.Ini.IniReadValue("rule", "title");
-            TxtTitle.Text = title;
+            txtTitle.Text = title;
 
             string name = AppSettings.Ini.IniReadValue("rule", "name");
             txtName.Text = name;
@@ -150,7 +150,7 @@ namespace ZenbeDor
             this.txtName = new Janus.Windows.GridEX.EditControls.EditBox();
             this.txtEmail = new Janus.Windows.GridEX.EditControls.EditBox();
             this.txtWebsite = new Janus.Windows.GridEX.EditControls.EditBox();
-            this.TxtTitle = new Janus.Windows.GridEX.EditControls.EditBox();
+            this.txtTitle = new Janus.Windows.GridEX.EditControls.EditBox();
             this.listCategories = new Janus.Windows.EditControls.UIComboBox();
             this.btnCancel = new Janus.Windows.EditControls.UIButton();
             this.label1 = new System.Windows.Forms.Label();
@@ -222,17 +222,17 @@ namespace ZenbeDor
             this.txtWebsite.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
             this.txtWebsite.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
             // 
-            // TxtTitle
+            // txtTitle
             // 
-            this.TxtTitle.AutoScrollMargin = new System.Drawing.Size(0, 0);
-            this.TxtTitle.AutoScrollMinSize = new System.Drawing.Size(0, 0);
-            this.errorProvider1.SetIconAlignment(this.TxtTitle, System.Windows.Forms.ErrorIconAlignment.MiddleLeft);
-            this.TxtTitle.Location = new System.Drawing.Point(160, 176);
-            this.TxtTitle.Name = "TxtTitle";
-            this.TxtTitle.Size = new System.Drawing.Size(384, 22);
-            this.TxtTitle.TabIndex = 13;
-            this.TxtTitle.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
-            this.TxtTitle.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
+            this.txtTitle.AutoScrollMargin = new System.Drawing.Size(0, 0);
+            this.txtTitle.AutoScrollMinSize = new System.Drawing.Size(0, 0);
+            this.errorProvider1.SetIconAlignment(this.txtTitle, System.Windows.Forms.ErrorIconAlignment.MiddleLeft);
+            this.txtTitle.Location = new System.Drawing.Point(160, 176);
+            this.txtTitle.Name = "txtTitle";
+            this.txtTitle.Size = new System.Drawing.Size(384, 22);
+            this.txtTitle.TabIndex = 13;
+            this.txtTitle.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
+            this.txtTitle.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
             // 
             // listCategories
             // 
@@ -314,7 +314,7 @@ namespace ZenbeDor
             this.uiGroupBox1.Controls.Add(this.label2);
             this.uiGroupBox1.Controls.Add(this.txtWebsite);
             this.uiGroupBox1.Controls.Add(this.label3);
-            this.uiGroupBox1.Controls.Add(this.TxtTitle);
+            this.uiGroupBox1.Controls.Add(this.txtTitle);
             this.uiGroupBox1.Controls.Add(this.label4);
             this.uiGroupBox1.Controls.Add(this.label5);
             this.uiGroupBox1.Controls.Add(this.listCategories);
@@ -498,7 +498,7 @@ namespace ZenbeDor
 
         private Label label9;
 
-        private EditBox TxtTitle;
+        private EditBox txtTitle;
 
         #endregion
     }

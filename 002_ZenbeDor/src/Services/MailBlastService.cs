@@ -54,7 +54,7 @@ namespace ZenbeDor.Services
             string smtpCT = AppSettings.Ini.IniReadValue("smtp", "connectionType");
             string smtpUser = AppSettings.Ini.IniReadValue("smtp", "user");
             string smtpPassword = Crypter.UnprotectData(AppSettings.Ini.IniReadValue("smtp", "password"));
-            ConnectionTypes smtpConnectionType = (ConnectionTypes)Enum.ToObject(typeof(ConnectionTypes), BaseUtils.isNotEmpty(smtpCT) ? Int32.Parse(smtpCT) : 0);
+            ConnectionTypes smtpConnectionType = (ConnectionTypes)Enum.ToObject(typeof(ConnectionTypes), BaseUtils.isNotEmpty(smtpCT) ? Int32.Parse(smtpCT) : (int)ConnectionTypes.REGULAR);
 
             return new SmtpClient(smtpServer, smtpPortInt, smtpUser, smtpPassword, smtpConnectionType); ;
         }

@@ -9,7 +9,7 @@ using ZenbeDor.Services;
 
 namespace ZenbeDor.Tests.Data
 {
-    // The rules the jobs rest on. The partner limit shows a message box: a timer closes each
+    // The rules the data services keep. The partner limit shows a message box: a timer closes each
     // dialog and writes down its text (needs a display, e.g. xvfb-run).
     [TestFixture]
     public class DataRulesTest : DataFixture

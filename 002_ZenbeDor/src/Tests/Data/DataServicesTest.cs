@@ -7,7 +7,7 @@ using ZenbeDor.Services;
 
 namespace ZenbeDor.Tests.Data
 {
-    // One test a job, through the services ServiceManager hands out.
+    // The data services, through the instances ServiceManager hands out.
     [TestFixture]
     public class DataServicesTest : DataFixture
     {

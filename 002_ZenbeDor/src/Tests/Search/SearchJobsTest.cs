@@ -12,7 +12,7 @@ using ZenbeDor.Services.Export;
 namespace ZenbeDor.Tests.Search
 {
 	/// <summary>
-	/// One test a job, through the forms' controllers against the search stand-in.
+	/// Search, history, partners from checked rows and export, through the forms' controllers against the search stand-in.
 	/// </summary>
 	[TestFixture, Apartment(System.Threading.ApartmentState.STA)]
 	public class SearchJobsTest : SearchFixture

@@ -55,7 +55,7 @@ namespace FendeNor.Utils.Email
 					options.Protocol = SecureProtocol.Tls1;
 				}
 				Connection = new SecureSocket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp, options);
-				((VirtualSocket)Connection).Connect(new IPEndPoint(Dns.Resolve(smtpServer).AddressList[0], smtpServerPort));
+				Connection.Connect(new IPEndPoint(Dns.Resolve(smtpServer).AddressList[0], smtpServerPort));
 				// Every command is followed by one reply; a reply code outside the 2xx and 3xx
 				// classes aborts the send.
 				if(!IsReplyOK(Receive())){
@@ -157,7 +157,7 @@ namespace FendeNor.Utils.Email
 				
 				Send("QUIT\r\n");
 				Receive();
-				((VirtualSocket)Connection).Shutdown(SocketShutdown.Both);
+				Connection.Shutdown(SocketShutdown.Both);
 			} 
 			catch (Exception e) 
 			{
@@ -170,7 +170,7 @@ namespace FendeNor.Utils.Email
 			{
 				if(Connection != null) 
 				{
-					((VirtualSocket)Connection).Close();
+					Connection.Close();
 				}
 			}
 		}
@@ -180,7 +180,7 @@ namespace FendeNor.Utils.Email
 			byte[] bytes = Encoding.ASCII.GetBytes(data);
 			// Loops until every byte has been handed to the socket, because one Send call may take
 			// only part of the buffer.
-			for(int sent = ((VirtualSocket)Connection).Send(bytes); sent != bytes.Length; sent += ((VirtualSocket)Connection).Send(bytes, sent, bytes.Length - sent, SocketFlags.None));
+			for(int sent = Connection.Send(bytes); sent != bytes.Length; sent += Connection.Send(bytes, sent, bytes.Length - sent, SocketFlags.None));
 		}
 
 		protected string Receive() 
@@ -188,7 +188,7 @@ namespace FendeNor.Utils.Email
 			string reply = "";
 			byte[] buf = new byte[1024];
 			// Reads until a complete reply arrives or the peer closes the connection.
-			int recvByteCount = ((VirtualSocket)Connection).Receive(buf);
+			int recvByteCount = Connection.Receive(buf);
 			while(recvByteCount > 0) 
 			{
 				reply += Encoding.ASCII.GetString(buf, 0, recvByteCount);
@@ -196,7 +196,7 @@ namespace FendeNor.Utils.Email
 				{
 					break;
 				}
-				recvByteCount = ((VirtualSocket)Connection).Receive(buf);
+				recvByteCount = Connection.Receive(buf);
 			}
 			return reply;
 		}
